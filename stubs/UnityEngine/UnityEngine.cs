@@ -195,6 +195,7 @@ namespace UnityEngine
     public class Animator : Component { public string trigger; public void SetTrigger(string name) => trigger = name; }
 
     public class AudioClip : Object { }
+
     public class AudioSource : Component
     {
         public AudioClip clip;
