@@ -48,9 +48,7 @@ public class LogicScript : MonoBehaviour
     public void Start()
     {
         pipe = GameObject.FindGameObjectWithTag("PipeMiddle").GetComponent<PipeSpawn>();
-        // The backslash separator is fixed, so the path shape depends on the platform accepting
-        // it.
-        fileName = Application.persistentDataPath + "\\" + "HighScore.txt";
+        fileName = Path.Combine(Application.persistentDataPath, "HighScore.txt");
         bool fileExists = File.Exists(fileName);
         if (fileExists == true)
         {

@@ -8,7 +8,7 @@ public class GameTests
 {
     GameObject bird;
     LogicScript logic;
-    string HighScoreFile => Application.persistentDataPath + "\\HighScore.txt";
+    string HighScoreFile => Path.Combine(Application.persistentDataPath, "HighScore.txt");
     PipeSpawn Spawner => GameObject.FindGameObjectWithTag("PipeMiddle").GetComponent<PipeSpawn>();
     AudioSource Speaker => GameObject.FindGameObjectWithTag("Sound").GetComponent<AudioSource>();
     GameObject[] Pipes => Engine.objects.Where(o => o.GetComponent<PipeMoveScript>() != null).ToArray();
@@ -16,7 +16,8 @@ public class GameTests
     // Loads the "Game" scene as the start does, with a fresh data folder, and runs its first frame.
     void Load(string storedBest = null)
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Application.persistentDataPath = Directory.CreateDirectory(folder).FullName;
         if (storedBest != null) File.WriteAllText(HighScoreFile, storedBest);
         Program.Register();
         new GameObject("Menu").AddComponent<SceneLoader>().LoadScene("Game");
