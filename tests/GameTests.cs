@@ -16,8 +16,7 @@ public class GameTests
     // Loads the "Game" scene as the start does, with a fresh data folder, and runs its first frame.
     void Load(string storedBest = null)
     {
-        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        Application.persistentDataPath = Directory.CreateDirectory(folder).FullName;
+        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         if (storedBest != null) File.WriteAllText(HighScoreFile, storedBest);
         Program.Register();
         new GameObject("Menu").AddComponent<SceneLoader>().LoadScene("Game");
