@@ -49,8 +49,7 @@ public class LogicScript : MonoBehaviour
     {
         pipe = GameObject.FindGameObjectWithTag("PipeMiddle").GetComponent<PipeSpawn>();
         fileName = Path.Combine(Application.persistentDataPath, "HighScore.txt");
-        bool fileExists = File.Exists(fileName);
-        if (fileExists == true)
+        if (File.Exists(fileName))
         {
             string fileContents = File.ReadAllText(fileName);
             // An empty file is treated as no score and reset to "0"; other contents are shown
